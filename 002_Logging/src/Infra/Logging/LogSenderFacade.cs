@@ -48,9 +48,8 @@ namespace Infra.Logging
             stringBuilder.AppendLine(_deviceInfo.DeviceName);
             stringBuilder.AppendLine(_deviceInfo.OsName + " " + _deviceInfo.OsVersion);
             stringBuilder.AppendLine(_deviceInfo.ApplicationVersion);
-            // Formats hours, minutes and seconds only; days are dropped, so 26 hours shows as
-            // 02:00:00.
-            stringBuilder.AppendLine($"GameTime: {timeFromGameStart:hh\\:mm\\:ss}");
+            // Whole hours, then minutes and seconds, so 26 hours shows as 26:00:00.
+            stringBuilder.AppendLine($"GameTime: {(int)timeFromGameStart.TotalHours:00}:{timeFromGameStart:mm\\:ss}");
 
             return stringBuilder.ToString();
         }

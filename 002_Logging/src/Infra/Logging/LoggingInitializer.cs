@@ -19,7 +19,7 @@ namespace Infra.Logging
         {
             // The formatter is written into a non-public field by reflection; if the field is
             // absent the null-conditional skips it and the default formatter stays.
-            var formatter = new SlowLineFormatter(new DefaultCategoryFormatter(new LogCategoryRegistrar()), true);
+            var formatter = new SlowLineFormatter(new DefaultCategoryFormatter(LogManager.Default.Config.CategoryRegistrar), true);
 
             var config = LogManager.Default.Config;
 

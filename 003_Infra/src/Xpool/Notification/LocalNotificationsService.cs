@@ -13,7 +13,7 @@ namespace Xpool.Notification
   /// Gathers reminders from every registered source when focus is lost or the app quits, and
   /// cancels pending ones when focus returns.
   /// </summary>
-  public class LocalNotificationsService : ILocalNotificationsService
+  public class LocalNotificationsService : ILocalNotificationsService, IObserver
   {
     private readonly INotificationProcessor _notificationProcessor;
     private readonly List<ILocalNotificationScheduler> _notificationSchedulers;
@@ -47,6 +47,13 @@ namespace Xpool.Notification
       _applicationEvents.FocusLost -= ApplicationEventsOnFocusLost;
       _applicationEvents.ApplicationQuitting -= ApplicationEventsOnFocusLost;
     }
+
+    /// <summary>
+    /// As an observer it follows its controller: started, it listens; stopped, it lets go.
+    /// </summary>
+    void IObserver.Start() => Initialize(CancellationToken.None);
+
+    void IObserver.Stop() => Dispose();
 
     private void ApplicationEventsOnFocusLost()
     {
