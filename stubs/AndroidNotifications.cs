@@ -32,8 +32,7 @@ namespace Unity.Notifications.Android
     public static class AndroidNotificationCenter
     {
         private static readonly HashSet<string> Channels = new HashSet<string>();
-        private static readonly Dictionary<int, (AndroidNotification Notification, string Channel)> PendingNotifications =
-            new Dictionary<int, (AndroidNotification Notification, string Channel)>();
+        private static readonly Dictionary<int, (AndroidNotification Notification, string Channel)> PendingNotifications = new();
         private static int _lastId;
 
         public static event NotificationReceivedCallback OnNotificationReceived;

@@ -26,9 +26,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>
-        /// Set by the host: a debug build unless it says otherwise.
-        /// </summary>
         public static bool isDebugBuild { get; set; } = true;
 
         public static void Log(object message) => Console.WriteLine(message);
@@ -40,7 +37,6 @@ namespace UnityEngine
 
     public enum HideFlags
     {
-        None,
         HideInHierarchy
     }
 
@@ -61,7 +57,7 @@ namespace UnityEngine
         public HideFlags hideFlags { get; set; }
 
         /// <summary>
-        /// There are no scenes to unload, so every object stays.
+        /// There are no scenes to unload.
         /// </summary>
         public static void DontDestroyOnLoad(Object target)
         {
@@ -101,14 +97,12 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
@@ -116,7 +110,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>
-        /// Set by the host: the machine it runs on unless it plays another device.
+        /// Set by a host that plays another device; isDebugBuild likewise.
         /// </summary>
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
@@ -150,8 +144,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Lists and serialized fields (public or [SerializeField]) are filled by name; the rest
-        /// keep their initial values.
+        /// Fills lists and serialized fields by name.
         /// </summary>
         private static object Read(JsonElement json, Type type)
         {

@@ -7,7 +7,6 @@ using System.Reflection;
 
 namespace Unity.Collections
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class ReadOnlyAttribute : Attribute
     {
     }
@@ -52,7 +51,6 @@ namespace Unity.Entities
         public Entity this[int index] => _entities[index];
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class UpdateInGroupAttribute : Attribute
     {
         public UpdateInGroupAttribute(Type groupType)
@@ -60,17 +58,14 @@ namespace Unity.Entities
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class AlwaysUpdateSystemAttribute : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class DisableAutoCreationAttribute : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class InjectAttribute : Attribute
     {
     }

@@ -41,14 +41,11 @@ namespace XLog
     public abstract class Target
     {
         /// <summary>
-        /// A target's own formatter, or null to use the config's.
+        /// Every target here writes with the config's formatter.
         /// </summary>
         protected Target(IFormatter formatter)
         {
-            Formatter = formatter;
         }
-
-        public IFormatter Formatter { get; }
 
         public abstract void Write(Entry entry, IFormatter formatter);
 
@@ -72,7 +69,7 @@ namespace XLog
             if (!IsEnabled) return;
             foreach (var targetConfig in TargetConfigs.Where(t => entry.Level >= t.MinLevel && entry.Level <= t.MaxLevel))
             {
-                targetConfig.Target.Write(entry, targetConfig.Target.Formatter ?? Formatter);
+                targetConfig.Target.Write(entry, Formatter);
             }
         }
 

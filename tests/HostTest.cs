@@ -33,7 +33,7 @@ namespace Tests
         protected static string Logs => string.Join("\n", LastLogs(50));
 
         /// <summary>
-        /// The last entries without the time each line starts with.
+        /// The last entries without their time.
         /// </summary>
         protected static string[] LastLogs(int count) =>
             LogManager.Default.Config.GetLogs(count).Select(log => log.Substring(log.IndexOf(' ') + 1)).ToArray();

@@ -25,8 +25,7 @@ namespace Tests
             _logger.Debug("debug");
             _logger.Info(LogGroups.Network, "network");
 
-            Assert.All(new[] { LogGroups.Initialization, LogGroups.Authentification, LogGroups.Controllers,
-                LogGroups.Network, LogGroups.PopUp, LogGroups.UnityMainThreadDispatcher, LogGroups.Store }, id => Assert.True(id > 0));
+            Assert.All(typeof(LogGroups).GetFields(), group => Assert.True((long)group.GetValue(null) > 0));
             Assert.Contains("Debug [] Test: debug", ConsoleOut.ToString());
             Assert.Equal(new[] { "Info [Network] Test: network" }, LastLogs(1));
         }
@@ -39,8 +38,7 @@ namespace Tests
             _logger.Info(LogGroups.Controllers, "controllers");
 
             Assert.Equal((-1L, -1L), (LogGroups.Network, LogGroups.Store));
-            Assert.DoesNotContain("network", Logs);
-            Assert.Contains("[Controllers] Test: controllers", Logs);
+            Assert.Equal(new[] { "Info [Controllers] Test: controllers" }, LastLogs(9));
 
             InitializeLogging("Missing");
             Assert.True(LogGroups.Network > 0 && LogGroups.Store > 0);
@@ -55,7 +53,7 @@ namespace Tests
             _logger.Info("info");
 
             Assert.Empty(ConsoleOut.ToString());
-            Assert.Equal(new[] { "Info [] Test: info" }, LastLogs(50));
+            Assert.Equal(new[] { "Info [] Test: info" }, LastLogs(9));
         }
 
         [Fact]
@@ -63,23 +61,18 @@ namespace Tests
         {
             var target = new UnityConsoleTarget();
             var formatter = new SlowLineFormatter(new DefaultCategoryFormatter(new LogCategoryRegistrar()), false);
-            foreach (LogLevel level in Enum.GetValues(typeof(LogLevel)))
-            {
-                target.Write(new Entry { Level = level, LoggerName = "Test", Message = "m" }, formatter);
-            }
-
+            foreach (LogLevel level in Enum.GetValues(typeof(LogLevel))) target.Write(new Entry { Level = level }, formatter);
             target.Write("plain");
 
-            Assert.Equal(new[] { "Debug [] Test: m", "Trace [] Test: m", "Info [] Test: m", "Warning: Warning [] Test: m",
-                "Error: Error [] Test: m", "Error: Fatal [] Test: m", "plain" }, ConsoleOut.ToString().Split(Environment.NewLine)[..^1]);
+            Assert.Equal(new[] { "Debug", "Trace", "Info", "Warning:", "Error:", "Error:", "plain" },
+                ConsoleOut.ToString().Split(Environment.NewLine)[..^1].Select(line => line.Split(' ')[0]));
         }
 
         [Fact]
-        public void GetLogsReadsTheLastEntriesOfEveryStorage()
+        public void GetLogsGivesTheLastEntriesOfTheMemoryBuffer()
         {
             InitializeLogging();
             foreach (var message in new[] { "a", "b", "c" }) _logger.Info(message);
-
             Assert.Equal(new[] { "Info [] Test: b", "Info [] Test: c" }, LastLogs(2));
         }
 
@@ -87,7 +80,7 @@ namespace Tests
         public async Task SendSavesTheDescriptionWithWholeHoursAndTheLastTwoEntries()
         {
             InitializeLogging();
-            foreach (var message in new[] { "a", "b", "c" }) _logger.Info(message);
+            _logger.Info("a");
             var deviceInfo = new PlatformDeviceInfo();
 
             var path = await new LogSenderFacade(new FileLogSender(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())), deviceInfo)

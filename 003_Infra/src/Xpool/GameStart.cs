@@ -22,9 +22,6 @@ namespace Xpool
   {
     private InteractableTableObjectSystem _interactableTableObjectSystem;
 
-    /// <summary>
-    /// The table's entities, for the game code that plays on it.
-    /// </summary>
     public World World { get; private set; }
 
     public LogSenderFacade LogSenderFacade { get; private set; }

@@ -10,9 +10,6 @@ namespace XPool.Table.ECS.Components
         public Entity Other;
     }
 
-    /// <summary>
-    /// Marks an event that a system has already handled.
-    /// </summary>
     public struct EventProcessed : IComponentData
     {
     }
@@ -21,9 +18,6 @@ namespace XPool.Table.ECS.Components
     {
     }
 
-    /// <summary>
-    /// Marks a table object whose InteractableTableObjectComponents react to hits.
-    /// </summary>
     public struct InteractableTableObjectData : IComponentData
     {
     }

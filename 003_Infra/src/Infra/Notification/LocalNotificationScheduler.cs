@@ -9,8 +9,7 @@ namespace Infra.Notification
   /// </summary>
   public class LocalNotificationScheduler : ILocalNotificationScheduler
   {
-    private readonly List<(LocalNotificationMessage Message, TimeSpan Delay, TimeSpan RepeatInterval)> _reminders =
-      new List<(LocalNotificationMessage Message, TimeSpan Delay, TimeSpan RepeatInterval)>();
+    private readonly List<(LocalNotificationMessage Message, TimeSpan Delay, TimeSpan RepeatInterval)> _reminders = new();
 
     public void Add(LocalNotificationMessage message, TimeSpan delay, TimeSpan repeatInterval)
     {
