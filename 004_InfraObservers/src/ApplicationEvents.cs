@@ -95,7 +95,7 @@ namespace Infra.Observers
                 .AddComponent<AppEventsListener>();
             // Hidden from the hierarchy and kept across scene loads so the listener outlives every
             // scene and is not destroyed by a scene change.
-            _eventsListener.hideFlags = HideFlags.HideInHierarchy;
+            _eventsListener.gameObject.hideFlags = HideFlags.HideInHierarchy;
             UnityEngine.Object.DontDestroyOnLoad(_eventsListener.gameObject);
         }
 

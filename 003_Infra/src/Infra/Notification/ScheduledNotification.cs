@@ -32,7 +32,7 @@ namespace Infra.Notification
 
     public override string ToString()
     {
-      return string.Format("Local notification: {0}, starting time: {1:G}", Message, Time);
+      return string.Format("Local notification: {0}, starting time: {1:G}", Message.Title, Time);
     }
   }
 }
