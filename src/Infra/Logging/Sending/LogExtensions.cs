@@ -29,17 +29,15 @@ namespace Infra.Logging.Sending
         {
             try
             {
-                var cast = typeof(LogConfig)
+                var targetConfigs = typeof(LogConfig)
                     .GetTypeInfo()
                     .GetDeclaredField("TargetConfigs")
                     .GetValue(config);
 
                 // Evaluated lazily, so errors during enumeration escape the catch.
-                var loggers = ((System.Collections.IEnumerable)cast).Cast<object>()
+                return ((System.Collections.IEnumerable)targetConfigs).Cast<object>()
                     .Select(x => x.GetType().GetTypeInfo().GetDeclaredField("Target").GetValue(x))
                     .OfType<ILogStorage>();
-
-                return loggers;
             }
             catch
             {
